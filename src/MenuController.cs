@@ -47,9 +47,7 @@ public class MenuController : MonoBehaviour {
 
         //QUALITY
         Debug.Log("names.Length " + names.Length);
-        // The slider max is set to the count of quality levels while valid indices stop one short
-        // of it, so the top slider position gives an index past the last level.
-        qualitySlider.maxValue = arrayLength;
+        qualitySlider.maxValue = arrayLength - 1;
         // Starts at the middle level; with 6 levels it is index 3.
         qualitySlider.value = arrayLength / 2;
         QualitySettings.SetQualityLevel(arrayLength / 2, true);
