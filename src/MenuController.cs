@@ -56,7 +56,7 @@ public class MenuController : MonoBehaviour {
         resolutionSlider.value = 2;
         // Applies the default 1280x720 full screen right away, matching resolution slider position
         // 2.
-        Screen.SetResolution(width, height, isWindowed);
+        Screen.SetResolution(width, height, !isWindowed);
     }
 
     void Update()
@@ -85,7 +85,7 @@ public class MenuController : MonoBehaviour {
     {
         isWindowed = boolean;
         Debug.Log("Set Windowed: " + isWindowed);
-        Screen.SetResolution(width, height, isWindowed);
+        Screen.SetResolution(width, height, !isWindowed);
     }
 
     public void ChangeGameMode(bool isTimeAttack){
@@ -127,7 +127,7 @@ public class MenuController : MonoBehaviour {
                 break;
         }
         Debug.Log("Change Resolution: " + width + " x " + height);
-        Screen.SetResolution(width, height, isWindowed);
+        Screen.SetResolution(width, height, !isWindowed);
     }
 
     public void ChangeQuality()
