@@ -133,7 +133,8 @@ namespace UnityEngine
                     PushOut(moving, still);
         }
 
-        /// <summary>Moves the body out along the axis of least overlap and stops it on that axis.</summary>
+        /// <summary>Moves the body out along the axis of least overlap and stops it on that axis,
+        /// unless it is already moving away.</summary>
         static void PushOut(Collider2D moving, Collider2D still)
         {
             Bounds m = moving.bounds, s = still.bounds;
@@ -142,13 +143,17 @@ namespace UnityEngine
             var body = moving.body;
             if (x < y)
             {
-                moving.transform.position += new Vector3(left < right ? -left : right, 0, 0);
-                body.velocity.x = 0;
+                float push = left < right ? -left : right;
+                moving.transform.position += new Vector3(push, 0, 0);
+                if (push * body.velocity.x < 0)
+                    body.velocity.x = 0;
             }
             else
             {
-                moving.transform.position += new Vector3(0, down < up ? -down : up, 0);
-                body.velocity.y = 0;
+                float push = down < up ? -down : up;
+                moving.transform.position += new Vector3(0, push, 0);
+                if (push * body.velocity.y < 0)
+                    body.velocity.y = 0;
             }
         }
     }
