@@ -193,23 +193,22 @@ public class JobTests
         Match();
         var body = Get<Rigidbody2D>("Player1");
         var frozen = new StringBuilder();
-        string shown = "";
         for (int i = 0; i < 900; i++)
         {
             bool wasFrozen = body.constraints == RigidbodyConstraints2D.FreezePosition;
             float x = At("Player1").x;
-            shown += Play(i % 2 == 0 ? "D" : "");
+            string frame = Play(i % 2 == 0 ? "D" : "");
             if (wasFrozen)
                 Assert.Equal(x, At("Player1").x);
-            frozen.Append(body.constraints == RigidbodyConstraints2D.FreezePosition ? '#' : '.');
+            frozen.Append(body.constraints == RigidbodyConstraints2D.FreezePosition ? '#' : frame.Contains("Glitch") ? 'g' : '.');
         }
-        // Whole freezes and whole waits between them.
-        var runs = Regex.Matches(frozen.ToString(), @"(?<=\.)#+(?=\.)").Select(m => m.Length).ToList();
-        var gaps = Regex.Matches(frozen.ToString(), @"(?<=#)\.+(?=#)").Select(m => m.Length).ToList();
+        // Whole freezes and whole waits between them; control comes back with the sound.
+        var runs = Regex.Matches(frozen.ToString(), "(?<=[.g])#+(?=[.g])").Select(m => m.Length).ToList();
+        var gaps = Regex.Matches(frozen.ToString(), "(?<=#)[.g]+(?=#)").Select(m => m.Length).ToList();
         Assert.True(runs.Count >= 2);
         Assert.All(runs, r => Assert.InRange(r, 11, 48));
         Assert.All(gaps, g => Assert.InRange(g, 1, 242));
-        Assert.True(Regex.Matches(shown, "Sound AudioManager: Glitch").Count >= runs.Count);
+        Assert.DoesNotContain("#.", frozen.ToString());
 
         // The move keys start late: 0.05 to 0.1 s after a fresh press.
         var one = Get<PlayerScript>("Player1");

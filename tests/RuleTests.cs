@@ -53,13 +53,14 @@ public class RuleTests
     }
 
     [Fact]
-    public void Grenade_ExplodesOnAPlayerForThreeHealth()
+    public void Grenade_ExplodesOnAPlayerForThreeHealthAndScores()
     {
         Match();
-        string shown = Play("Q", "24 RightControl", "60");
+        Assert.True(Until(() => !Get<SpriteRenderer>("Player1").flipX, 120, "D"), "player one faces player two");
+        string shown = Play("Q", "24 Space", "60");
         Assert.Contains("Sound AudioManager: Explosion", shown);
         Assert.Equal(0, Count("Grenade("));
-        Assert.Equal(1, Get<PlayerScript2>("Player2").Livesp2);
+        Assert.Equal(1, Get<PlayerScript>("Player1").Livesp1);
     }
 
     [Fact]
