@@ -101,6 +101,14 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 
+        /// <summary>The new value of a property that a player sees: a line "KIND NAME: SHOWN" when it changes.</summary>
+        internal T Shown<T>(T current, T value, string kind, object shown)
+        {
+            if (!Equals(current, value))
+                Console.WriteLine($"{kind} {gameObject.name}: {shown}");
+            return value;
+        }
+
         /// <summary>Runs once, when the component's object is first live.</summary>
         internal virtual void Wake() { }
 

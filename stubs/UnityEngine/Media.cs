@@ -56,12 +56,7 @@ namespace UnityEngine
         public Sprite sprite
         {
             get => current;
-            set
-            {
-                if (current != value)
-                    Console.WriteLine($"Sprite {gameObject.name}: {value?.name}");
-                current = value;
-            }
+            set => current = Shown(current, value, "Sprite", value?.name);
         }
     }
 

@@ -31,12 +31,7 @@ namespace UnityEngine.UI
         public string text
         {
             get => current;
-            set
-            {
-                if (current != value)
-                    Console.WriteLine($"Text {gameObject.name}: {value}");
-                current = value;
-            }
+            set => current = Shown(current, value, "Text", value);
         }
     }
 
@@ -47,12 +42,7 @@ namespace UnityEngine.UI
         public Sprite sprite
         {
             get => current;
-            set
-            {
-                if (current != value)
-                    Console.WriteLine($"Sprite {gameObject.name}: {value?.name}");
-                current = value;
-            }
+            set => current = Shown(current, value, "Sprite", value?.name);
         }
     }
 
