@@ -35,10 +35,11 @@ public static class Program
     {
         var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
         int frames = 1;
-        if (words.Count > 0 && int.TryParse(words[0], out frames))
+        if (words.Count > 0 && int.TryParse(words[0], out int n))
+        {
+            frames = n;
             words.RemoveAt(0);
-        else
-            frames = 1;
+        }
         var keys = new List<KeyCode>();
         var once = new List<string>();
         foreach (var word in words)
