@@ -189,9 +189,8 @@ public class PlayerScript : MonoBehaviour {
     }
 
     if (Input.GetKeyDown(KeyCode.Q)) {
-      // Nothing wraps equipedWeapon, so repeated Q presses push it past the cases in Shoot and
-      // nothing is fired.
-      equipedWeapon++;
+      // Wraps after the last of the four weapons that Shoot handles.
+      equipedWeapon = (equipedWeapon + 1) % 4;
     }
 
     movement.x = xmov;

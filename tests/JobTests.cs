@@ -112,6 +112,9 @@ public class JobTests
         }
         // The bullet went left, out of the view.
         Assert.Equal(0, Count("Bullet("));
+
+        // Q comes round to the bullet again.
+        Assert.True(Until(() => Count("Bullet(") > 0, 60, "Space"));
     }
 
     [Fact]
@@ -129,6 +132,7 @@ public class JobTests
         Assert.True(Until(() => Get<PlayerScript2>("Player2").Livesp2 == 1, 900, "RightControl"));
         Assert.Equal(3, one.healthp1);
         Assert.True(At("Player1").y > 2 && At("Player2").y > 2, "both back at their respawn points");
+
     }
 
     [Fact]
