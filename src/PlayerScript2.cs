@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Player two's copy of the controller, using the P2 axes and the up arrow; the weapon-switch key
-/// is still Q, the same key as player one.
+/// Player two's copy of the controller, using the P2 axes, the up arrow and right shift to switch
+/// weapon.
 /// </summary>
 public class PlayerScript2 : MonoBehaviour {
 
@@ -176,8 +176,8 @@ public class PlayerScript2 : MonoBehaviour {
       }
     }
 
-    if (Input.GetKeyDown(KeyCode.Q)) {
-      equipedWeapon++;
+    if (Input.GetKeyDown(KeyCode.RightShift)) {
+      equipedWeapon = (equipedWeapon + 1) % 3;
     }
 
     movement.x = xmov;

@@ -113,8 +113,14 @@ public class JobTests
         // The bullet went left, out of the view.
         Assert.Equal(0, Count("Bullet("));
 
-        // Q comes round to the bullet again.
+        // Q comes round to the bullet again and leaves player two's weapon; right shift switches that.
         Assert.True(Until(() => Count("Bullet(") > 0, 60, "Space"));
+        var two = Get<PlayerScript2>("Player2");
+        Assert.Equal(0, two.equipedWeapon);
+        Play("RightShift");
+        Assert.Equal(1, two.equipedWeapon);
+        Play("", "RightShift", "", "RightShift");
+        Assert.Equal(0, two.equipedWeapon);
     }
 
     [Fact]

@@ -69,7 +69,7 @@ public class RuleTests
         Match();
         GameObject.Find("Player1").transform.position = new Vector3(-10, 0.6f, 0);
         GameObject.Find("Player2").transform.position = new Vector3(10, 0.6f, 0);
-        Play("30", "Q", "24 RightControl");
+        Play("30", "RightShift", "24 RightControl");
         Assert.Equal(1, Count("Grenade("));
         Assert.DoesNotContain("Explosion", Play("50"));
         Assert.Contains("Sound AudioManager: Explosion", Play("15"));
