@@ -166,8 +166,6 @@ public class PlayerScript2 : MonoBehaviour {
 
         fireRate = 0f;
 
-        // Weapon 3 has no case in this Shoot, so if equipedWeapon is 3, the ammo is still spent
-        // but nothing is fired.
         Shoot(equipedWeapon, aux);
         shoted = false;
         if (ammop2 != -1) {
@@ -224,10 +222,9 @@ public class PlayerScript2 : MonoBehaviour {
       equipedWeapon = Random.Range(0, 3);
       Destroy(collision.gameObject);
     }
-    // Touching a DeathPit rerolls the weapon from 0 to 3 and destroys the pit object.
+    // Touching a DeathPit kills player two.
     if (collision.gameObject.tag == "DeathPit") {
-      equipedWeapon = Random.Range(0, 4);
-      Destroy(collision.gameObject);
+      dead2 = true;
     }
     if (collision.gameObject.tag == "Grenade") {
       collision.gameObject.GetComponent<ThrowableScript>().Explode();

@@ -139,6 +139,12 @@ public class JobTests
         Assert.Equal(3, one.healthp1);
         Assert.True(At("Player1").y > 2 && At("Player2").y > 2, "both back at their respawn points");
 
+        // A death pit kills player two, a point for player one, and stays.
+        var pit = new GameObject("DeathPit") { tag = "DeathPit" };
+        pit.transform.position = At("Player2");
+        (pit.AddComponent<BoxCollider2D>().size, pit.GetComponent<BoxCollider2D>().isTrigger) = (new Vector2(1, 2), true);
+        Assert.True(Until(() => one.Livesp1 == 1, 10));
+        Assert.NotNull(GameObject.Find("DeathPit"));
     }
 
     [Fact]
