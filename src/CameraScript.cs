@@ -10,7 +10,7 @@ public class CameraScript : MonoBehaviour {
     public float distanceCap;
     public SoundManager sManager;
     
-    public float bottomExcededFactor = 3.0f;
+    public float bottomExcededFactor = 2.5f;
     // Use this for initialization
     void Start()
     {
@@ -54,11 +54,11 @@ public class CameraScript : MonoBehaviour {
         float bgThing = cam.orthographicSize;
         // With t = 0.8, each frame covers 80% of the remaining gap, so the follow speed depends on
         // frame rate.
-        cam.transform.position = Vector3.Slerp(cam.transform.position, result, followTimeDelta);
+        cam.transform.position = Vector3.Lerp(cam.transform.position, result, followTimeDelta);
 
         Debug.Log( "camY: " + myCam.transform.position.y + "disB: " + bgThing + " result: "+ (myCam.transform.position.y - bgThing)) ;
         // Stops the bottom of the view going too low: once y minus the orthographic size drops
-        // under -2.5, y is reset to size minus bottomExcededFactor; size 5 with factor 3 gives 2.
+        // under -2.5, y is reset to size minus bottomExcededFactor; size 5 with factor 2.5 gives 2.5.
         if (myCam.transform.position.y - bgThing < -2.5f)
         {
             Debug.Log("CLAMPp");

@@ -49,22 +49,8 @@ namespace UnityEngine
         public static Vector3 operator *(float d, Vector3 a) => a * d;
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 
-        /// <summary>Turns from a toward b through the angle between them while the length goes
-        /// linearly from a's to b's; t is kept between 0 and 1.</summary>
-        public static Vector3 Slerp(Vector3 a, Vector3 b, float t)
-        {
-            t = Mathf.Clamp(t, 0, 1);
-            float ma = a.magnitude, mb = b.magnitude;
-            if (ma == 0 || mb == 0)
-                return a + (b - a) * t;
-            Vector3 da = a / ma, db = b / mb;
-            float dot = Mathf.Clamp(da.x * db.x + da.y * db.y + da.z * db.z, -1, 1);
-            float angle = MathF.Acos(dot) * t;
-            Vector3 across = db - da * dot;
-            float m = across.magnitude;
-            Vector3 dir = m < 1e-6f ? da : da * MathF.Cos(angle) + across / m * MathF.Sin(angle);
-            return dir * (ma + (mb - ma) * t);
-        }
+        /// <summary>The point a fraction t of the way from a to b; t is kept between 0 and 1.</summary>
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp(t, 0, 1);
 
         internal N.Vector3 N => new N.Vector3(x, y, z);
         internal static Vector3 From(N.Vector3 v) => new Vector3(v.X, v.Y, v.Z);
