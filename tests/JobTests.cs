@@ -140,9 +140,8 @@ public class JobTests
         Assert.True(At("Player1").y > 2 && At("Player2").y > 2, "both back at their respawn points");
 
         // A death pit kills player two, a point for player one, and stays.
-        var pit = new GameObject("DeathPit") { tag = "DeathPit" };
-        pit.transform.position = At("Player2");
-        (pit.AddComponent<BoxCollider2D>().size, pit.GetComponent<BoxCollider2D>().isTrigger) = (new Vector2(1, 2), true);
+        var pit = new GameObject("DeathPit") { tag = "DeathPit" }.AddComponent<BoxCollider2D>();
+        (pit.transform.position, pit.size, pit.isTrigger) = (At("Player2"), new Vector2(1, 2), true);
         Assert.True(Until(() => one.Livesp1 == 1, 10));
         Assert.NotNull(GameObject.Find("DeathPit"));
     }
