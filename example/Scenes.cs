@@ -206,7 +206,7 @@ public static class Scenes
         player.AddComponent<BoxCollider2D>().size = new Vector2(0.2f, 1.2f);
         player.AddComponent<SpriteRenderer>().flipX = true;
         player.AddComponent<Animator>();
-        // Facing left, as the scripts start (facedRight true, which shoots to the left).
+        // Facing left, as the scripts start (facedLeft true, which shoots to the left).
         var hand = Make("Hand", -0.165f, -0.07f, parent: player.transform);
         hand.AddComponent<SpriteRenderer>().flipX = true;
         return (player, hand, Make("ShootSpot", -0.195f, -0.09f, parent: player.transform));

@@ -38,7 +38,7 @@ public class PlayerScript : MonoBehaviour {
   private float fireRate;
   private float fireRateLimit;
 
-  private bool facedRight = true;
+  private bool facedLeft = true;
   public bool DelayMovement = false;
 
   public float timeToShoot;
@@ -112,17 +112,16 @@ public class PlayerScript : MonoBehaviour {
       myAnim.SetBool("Walk", false);
       myAnim.SetBool("Idle", true);
     }
-    // Moving left sets facedRight to true; aux below turns that into direction -1, so the name
-    // reads opposite to the motion.
+    // Moving left sets facedLeft, which the shot below turns into direction -1.
     if (xmov < 0) {
-      facedRight = true;
+      facedLeft = true;
       GetComponent<SpriteRenderer>().flipX = true;
       Hand.gameObject.GetComponent<SpriteRenderer>().flipX = true;
       Hand.transform.localPosition = new Vector3(-0.165f, -0.07f, 0);
       ShootSpot.transform.localPosition = new Vector3(-0.195f, -0.09f, 0);
     }
     else if (xmov > 0) {
-      facedRight = false;
+      facedLeft = false;
       GetComponent<SpriteRenderer>().flipX = false;
       Hand.gameObject.GetComponent<SpriteRenderer>().flipX = false;
       Hand.transform.localPosition = new Vector3(0.14f, -0.07f, 0);
@@ -171,16 +170,16 @@ public class PlayerScript : MonoBehaviour {
         if (equipedWeapon == 1) {
           myAnim.SetTrigger("Throw");
         }
-        int aux;
-        if (facedRight)
-          aux = -1;
+        int direction;
+        if (facedLeft)
+          direction = -1;
         else
-          aux = 1;
+          direction = 1;
 
         // The timer resets and shoted clears only when a shot fires, so one press stays queued
         // until the 0.4 s limit is reached.
         fireRate = 0f;
-        Shoot(equipedWeapon, aux);
+        Shoot(equipedWeapon, direction);
         shoted = false;
         if (ammop1 != -1) {
           ammop1--;

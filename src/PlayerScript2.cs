@@ -39,7 +39,7 @@ public class PlayerScript2 : MonoBehaviour {
   private float fireRate;
   private float fireRateLimit;
 
-  private bool facedRight = true;
+  private bool facedLeft = true;
   public bool DelayMovement = false;
 
   public float timeToShoot;
@@ -110,14 +110,14 @@ public class PlayerScript2 : MonoBehaviour {
       myAnim.SetBool("Idle", true);
     }
     if (xmov < 0) {
-      facedRight = true;
+      facedLeft = true;
       GetComponent<SpriteRenderer>().flipX = true;
       Hand.gameObject.GetComponent<SpriteRenderer>().flipX = true;
       Hand.transform.localPosition = new Vector3(-0.165f, -0.07f, 0);
       ShootSpot.transform.localPosition = new Vector3(-0.195f, -0.09f, 0);
     }
     else if (xmov > 0) {
-      facedRight = false;
+      facedLeft = false;
       GetComponent<SpriteRenderer>().flipX = false;
       Hand.gameObject.GetComponent<SpriteRenderer>().flipX = false;
       Hand.transform.localPosition = new Vector3(0.14f, -0.07f, 0);
@@ -158,15 +158,15 @@ public class PlayerScript2 : MonoBehaviour {
         if (equipedWeapon == 1) {
           myAnim.SetTrigger("Throw");
         }
-        int aux;
-        if (facedRight)
-          aux = -1;
+        int direction;
+        if (facedLeft)
+          direction = -1;
         else
-          aux = 1;
+          direction = 1;
 
         fireRate = 0f;
 
-        Shoot(equipedWeapon, aux);
+        Shoot(equipedWeapon, direction);
         shoted = false;
         if (ammop2 != -1) {
           ammop2--;
