@@ -64,12 +64,12 @@ public class BulletScript : MonoBehaviour {
         if (equipedWeapon == 1)
         {
             // The clones copy this object in its current state, so SetValues is not run on them.
-            GameObject gotholder = Instantiate(this.gameObject, this.gameObject.transform.position, transform.rotation * Quaternion.Euler(0, 0, direction * 20));
-            GameObject gotholder2 = Instantiate(this.gameObject, this.gameObject.transform.position, transform.rotation * Quaternion.Euler(0, 0, -direction * 20));
+            GameObject upperBullet = Instantiate(this.gameObject, this.gameObject.transform.position, transform.rotation * Quaternion.Euler(0, 0, direction * 20));
+            GameObject lowerBullet = Instantiate(this.gameObject, this.gameObject.transform.position, transform.rotation * Quaternion.Euler(0, 0, -direction * 20));
             
             Destroy(this.gameObject, 0.6f);
-            Destroy(gotholder, 0.6f);
-            Destroy(gotholder2, 0.6f);
+            Destroy(upperBullet, 0.6f);
+            Destroy(lowerBullet, 0.6f);
         }
 
         if(direction < 0)
