@@ -51,18 +51,18 @@ public class CameraScript : MonoBehaviour {
         Vector3 result = new Vector3(cameraDestination.x, cameraDestination.y, Mathf.Clamp(cameraDestination.z, -15, 0));
 
        
-        float bgThing = cam.orthographicSize;
+        float orthographicSize = cam.orthographicSize;
         // With t = 0.8, each frame covers 80% of the remaining gap, so the follow speed depends on
         // frame rate.
         cam.transform.position = Vector3.Lerp(cam.transform.position, result, followTimeDelta);
 
-        Debug.Log( "camY: " + myCam.transform.position.y + "disB: " + bgThing + " result: "+ (myCam.transform.position.y - bgThing)) ;
+        Debug.Log( "camY: " + myCam.transform.position.y + "disB: " + orthographicSize + " result: "+ (myCam.transform.position.y - orthographicSize)) ;
         // Stops the bottom of the view going too low: once y minus the orthographic size drops
         // under -2.5, y is reset to size minus bottomExcededFactor; size 5 with factor 2.5 gives 2.5.
-        if (myCam.transform.position.y - bgThing < -2.5f)
+        if (myCam.transform.position.y - orthographicSize < -2.5f)
         {
             Debug.Log("CLAMPp");
-            myCam.transform.position = new Vector3(myCam.transform.position.x,  bgThing - bottomExcededFactor, myCam.transform.position.z);
+            myCam.transform.position = new Vector3(myCam.transform.position.x,  orthographicSize - bottomExcededFactor, myCam.transform.position.z);
         }
 
         // Snaps once within 0.05 so the camera comes to rest on the target rather than creeping
