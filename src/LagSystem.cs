@@ -24,8 +24,8 @@ public class LagSystem : MonoBehaviour {
     private float startDelay;
     private float startDelayLimit;
 
-    private Vector2 auxVel;
-    private float auxAngVel;
+    private Vector2 storedVelocity;
+    private float storedAngularVelocity;
 	// Use this for initialization
 	void Start () {
         ps1 = GameObject.Find("Player1").GetComponent<PlayerScript>();
@@ -73,17 +73,17 @@ public class LagSystem : MonoBehaviour {
     
     public void InputDelayP1()
     {
-        Debug.Log("auxVel: " + auxVel);
-        Debug.Log("result: " + auxVel * (timeDelayingLimit+ 2));
+        Debug.Log("storedVelocity: " + storedVelocity);
+        Debug.Log("result: " + storedVelocity * (timeDelayingLimit+ 2));
         // Frees the body from the FreezePosition set during the lag and keeps only rotation
         // frozen.
         player1.GetComponent<Rigidbody2D>().constraints &= ~RigidbodyConstraints2D.None;
         player1.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
-        player1.GetComponent<Rigidbody2D>().velocity = auxVel * (timeDelayingLimit + 2);
-        player1.GetComponent<Rigidbody2D>().angularVelocity = auxAngVel * (timeDelayingLimit + 2);
+        player1.GetComponent<Rigidbody2D>().velocity = storedVelocity * (timeDelayingLimit + 2);
+        player1.GetComponent<Rigidbody2D>().angularVelocity = storedAngularVelocity * (timeDelayingLimit + 2);
         // This overwrites the scaled velocity just above, so the player resumes with the stored
         // velocity, its y clamped to plus or minus 30.
-        player1.GetComponent<Rigidbody2D>().velocity = new Vector2(auxVel.x,Mathf.Clamp(auxVel.y,-30,30));
+        player1.GetComponent<Rigidbody2D>().velocity = new Vector2(storedVelocity.x,Mathf.Clamp(storedVelocity.y,-30,30));
         Debug.Log("timeDelayingLimit: " + timeDelayingLimit);
         timerToDoDelay = 0;
         timeDelaying = 0;
@@ -108,9 +108,9 @@ public class LagSystem : MonoBehaviour {
             // later frozen frames.
             if (player1.GetComponent<Rigidbody2D>().velocity != Vector2.zero)
             {
-                auxVel = player1.GetComponent<Rigidbody2D>().velocity;
+                storedVelocity = player1.GetComponent<Rigidbody2D>().velocity;
             }
-            auxAngVel = player1.GetComponent<Rigidbody2D>().angularVelocity;
+            storedAngularVelocity = player1.GetComponent<Rigidbody2D>().angularVelocity;
             player1.GetComponent<PlayerScript>().xmov = 0f;
             player1.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             player1.GetComponent<Rigidbody2D>().angularVelocity = 0;

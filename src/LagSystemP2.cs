@@ -24,8 +24,8 @@ public class LagSystemP2 : MonoBehaviour {
     private float startDelay;
     private float startDelayLimit;
 
-    private Vector2 auxVel;
-    private float auxAngVel;
+    private Vector2 storedVelocity;
+    private float storedAngularVelocity;
     // Use this for initialization
     void Start()
     {
@@ -73,16 +73,16 @@ public class LagSystemP2 : MonoBehaviour {
 
     public void InputDelayP2()
     {
-        Debug.Log("auxVel: " + auxVel);
-        Debug.Log("result: " + auxVel * (timeDelayingLimit + 2));
+        Debug.Log("storedVelocity: " + storedVelocity);
+        Debug.Log("result: " + storedVelocity * (timeDelayingLimit + 2));
         // Replaces the FreezePosition set during the freeze and keeps only rotation locked.
         player2.GetComponent<Rigidbody2D>().constraints &= ~RigidbodyConstraints2D.None;
         player2.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
-        player2.GetComponent<Rigidbody2D>().velocity = auxVel * (timeDelayingLimit + 2);
-        player2.GetComponent<Rigidbody2D>().angularVelocity = auxAngVel * (timeDelayingLimit + 2);
+        player2.GetComponent<Rigidbody2D>().velocity = storedVelocity * (timeDelayingLimit + 2);
+        player2.GetComponent<Rigidbody2D>().angularVelocity = storedAngularVelocity * (timeDelayingLimit + 2);
         // Overrides the scaled velocity above; the stored velocity is restored with y held between
         // -30 and 30.
-        player2.GetComponent<Rigidbody2D>().velocity = new Vector2(auxVel.x, Mathf.Clamp(auxVel.y, -30, 30));
+        player2.GetComponent<Rigidbody2D>().velocity = new Vector2(storedVelocity.x, Mathf.Clamp(storedVelocity.y, -30, 30));
         Debug.Log("timeDelayingLimit: " + timeDelayingLimit);
         timerToDoDelay = 0;
         timeDelaying = 0;
@@ -107,9 +107,9 @@ public class LagSystemP2 : MonoBehaviour {
             // before the freeze.
             if (player2.GetComponent<Rigidbody2D>().velocity != Vector2.zero)
             {
-                auxVel = player2.GetComponent<Rigidbody2D>().velocity;
+                storedVelocity = player2.GetComponent<Rigidbody2D>().velocity;
             }
-            auxAngVel = player2.GetComponent<Rigidbody2D>().angularVelocity;
+            storedAngularVelocity = player2.GetComponent<Rigidbody2D>().angularVelocity;
             ps2.xmov = 0f;
             player2.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             player2.GetComponent<Rigidbody2D>().angularVelocity = 0;
