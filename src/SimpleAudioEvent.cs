@@ -9,7 +9,7 @@ public class SimpleAudioEvent : AudioEvent
 	/// Volume is picked at random between minValue and maxValue on each play, inside the 0 to 1
 	/// range.
 	/// </summary>
-	[MinMaxRangeAttribute(0, 1)]
+	[MinMaxRange(0, 1)]
 	public RangedFloat volume;
 
     public bool loop;
@@ -19,7 +19,7 @@ public class SimpleAudioEvent : AudioEvent
     /// </summary>
     private bool canPlay;
     public bool waitForSound;
-    [MinMaxRangeAttribute(0.5f, 5f)]
+    [MinMaxRange(0.5f, 5f)]
     public RangedFloat pitch;
 
     public override void Play(AudioSource source)
