@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 /// stops both input handling and pushing values to the menu.
 /// </summary>
 [RequireComponent(typeof(Button))]
-public class StringSwitcher : MonoBehaviour, UnityEngine.EventSystems.ISelectHandler, UnityEngine.EventSystems.IDeselectHandler
+public class StringSwitcher : MonoBehaviour, ISelectHandler, IDeselectHandler
 {
 	private Button container;
 	private Text text;
